@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class StartGameController : MonoBehaviour
+{
+	
+	void Start ()
+    {
+	}
+	
+
+	void Update ()
+    {
+        
+    }
+}
