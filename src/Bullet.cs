@@ -100,7 +100,7 @@ public class Bullet : NetworkBehaviour
 
         switch (bulletType)
         {
-            case BulletType.Back:
+            case BulletType.DirectFlight:
             case BulletType.Rebound:
                 if (!isHit)
                 {
@@ -130,8 +130,8 @@ public class Bullet : NetworkBehaviour
 
     public void OnTriggerEnter(Collider other)
     {
-        // A Back bullet that hits a wall stops and deals no damage unless it pierces.
-        if (other.tag == "Wall" && bulletType == BulletType.Back && !isPierceThrough)
+        // A DirectFlight bullet that hits a wall stops and deals no damage unless it pierces.
+        if (other.tag == "Wall" && bulletType == BulletType.DirectFlight && !isPierceThrough)
         {
             damage = 0;
             isHit = true;

@@ -1,5 +1,4 @@
 using UnityEngine.Events;
-using SimpleJSON;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -70,7 +69,7 @@ public class Clearing : MonoBehaviour {
         if (score > PlayerPrefs.GetInt(maxScoreKey))
         {
             maxScore = score;
-            if (model == Model.Main)
+            if (model == Model.Standard)
             {
                 PlayerPrefs.SetInt("MaxScore", maxScore);
             }
@@ -80,7 +79,7 @@ public class Clearing : MonoBehaviour {
             }
             
         }
-        if(model == Model.Main)
+        if(model == Model.Standard)
         {
             maxScoreText.text = PlayerPrefs.GetInt("MaxScore").ToString();
         }

@@ -67,9 +67,9 @@ public class EnemyAI : MonoBehaviour
 
         hpSlider.value = hp = maxHp;
 
-        // Only Main-mode enemies patrol, so only they need the "NavPonites" object and a
+        // Only Standard-mode enemies patrol, so only they need the "NavPonites" object and a
         // NavMeshAgent; Guards enemies walk straight.
-        if(model == Model.Main)
+        if(model == Model.Standard)
         {
             navPonites = GameObject.Find("NavPonites");
             navCount = navPonites.transform.childCount;
@@ -96,7 +96,7 @@ public class EnemyAI : MonoBehaviour
         trigeminalShooters[0] = transform.FindChild("Shooter1");
         trigeminalShooters[1] = transform.FindChild("Shooter2");
         backShoot = transform.FindChild("Shooter3");
-        // Enemies in Main mode get a random shooter id from 1 to 99. Bullets whose playerID equals
+        // Enemies in Standard mode get a random shooter id from 1 to 99. Bullets whose playerID equals
         // the id of the enemy they hit are ignored, so bullets from enemies sharing an id pass
         // through each other.
         id = UnityEngine.Random.Range(1, 100);
@@ -136,7 +136,7 @@ public class EnemyAI : MonoBehaviour
         // value and can overshoot maxHp by up to 10.
         if (hp < 1)
         {
-            if (model == Model.Main)
+            if (model == Model.Standard)
             {
                 // onlyOne stops experience orbs being dropped twice if more hits arrive before
                 // Destroy takes effect at the end of the frame.
@@ -357,7 +357,7 @@ public class EnemyAI : MonoBehaviour
 
     void Update()
     {
-        if (model == Model.Main)
+        if (model == Model.Standard)
         {
             EnmeyMove();
         }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 
 public class PlayerHealth : NetworkBehaviour
