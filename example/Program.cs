@@ -15,7 +15,12 @@ using UnityEngine.Networking;
 using UnityEngine.UI;
 
 Debug.output = line => Console.WriteLine("log: " + line);
-Engine.sceneLoaded = index => Console.WriteLine("scene " + index + " loaded");
+bool loaded = false;
+Engine.sceneLoaded = index =>
+{
+    Console.WriteLine("scene " + index + " loaded");
+    loaded = true;
+};
 Scenes.Boot();
 Run(3);
 for (string line; !Application.quitRequested && (line = Console.ReadLine()) != null;)
@@ -69,16 +74,19 @@ for (string line; !Application.quitRequested && (line = Console.ReadLine()) != n
                 break;
         }
     }
-    catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+    catch (Exception e)
     {
-        Console.WriteLine("error: " + e.Message);
+        Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
     }
 }
 if (Application.quitRequested) Console.WriteLine("game quit");
 
-static void Run(int frames)
+// A scene loaded at the end of the last frame gets one frame more, so its scripts have started.
+void Run(int frames)
 {
     for (int i = 0; i < frames && !Application.quitRequested; i++) Engine.Step();
+    if (loaded && frames > 0 && !Application.quitRequested) Engine.Step();
+    loaded = false;
 }
 
 static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);

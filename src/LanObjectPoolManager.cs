@@ -77,6 +77,7 @@ public class LanObjectPoolManager : Singleton<LanObjectPoolManager> {
         _bullet.bulletType = bulletType;
         _bullet.flyTime += increasedRamge;
         _bullet.isPierceThrough = _isPierceThrough;
+        _bullet.isCrit = isCrit;
         _bullet.player = player;
         _bullet.playerID = id;
         _bullet.model = model;

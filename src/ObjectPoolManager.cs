@@ -69,6 +69,7 @@ public class ObjectPoolManager : NetworkBehaviour {
 		bullet.damage += increasedDamage;
 		bullet.flyTime += increasedRamge;
 		bullet.isPierceThrough = _isPierceThrough;
+		bullet.isCrit = isCrit;
 		bullet.player = this.gameObject;
 		bullet.playerID = id;
 

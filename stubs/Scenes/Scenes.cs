@@ -200,7 +200,7 @@ public static class Scenes
         player.AddComponent<LanPlayer>().model = model;
         Box(Obj("PlayerCube", player.transform, tag: "PlayerCube"), 1.4f, 2.4f, 1.4f);
         Obj("Clearing").AddComponent<Clearing>().model = model;
-        var cubes = Obj("NewCubeSpwan", null, 0, 0, model == Model.Guards ? 0 : 12).AddComponent<NewCubeSpwan>();
+        var cubes = Obj("NewCubeSpwan", null, 0, 0, model == Model.Guards ? 0 : 5).AddComponent<NewCubeSpwan>();
         cubes.blood = blood;
         cubes.exp = exp;
         if (model == Model.Standard)

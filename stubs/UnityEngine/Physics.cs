@@ -33,8 +33,15 @@ namespace UnityEngine
         static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
         static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 
-        static List<Collider> Colliders() =>
-            Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).ToList();
+        static List<Collider> Colliders()
+        {
+            var list = new List<Collider>();
+            foreach (var g in Engine.objects)
+                if (g.activeInHierarchy)
+                    foreach (var c in g.components)
+                        if (c is Collider collider) list.Add(collider);
+            return list;
+        }
 
         public static void IgnoreCollision(Collider collider1, Collider collider2)
         {
@@ -54,13 +61,15 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            var cols = Colliders();
+            var boxes = Colliders().Select(c => (c, lo: c.min, hi: c.max)).ToList();
             var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < cols.Count; i++)
-                for (int j = i + 1; j < cols.Count; j++)
+            for (int i = 0; i < boxes.Count; i++)
+                for (int j = i + 1; j < boxes.Count; j++)
                 {
-                    Collider a = cols[i], b = cols[j];
-                    if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy || ignored.Contains((a, b)) || !Overlap(a, b)) continue;
+                    var (a, alo, ahi) = boxes[i];
+                    var (b, blo, bhi) = boxes[j];
+                    bool overlap = alo.x < bhi.x && blo.x < ahi.x && alo.y < bhi.y && blo.y < ahi.y && alo.z < bhi.z && blo.z < ahi.z;
+                    if (!overlap || ignored.Contains((a, b)) || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
                     now.Add((a, b));
                     var message = contacts.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter";
                     Engine.SendAll(b.gameObject, message, a);
@@ -69,9 +78,6 @@ namespace UnityEngine
             contacts = now;
         }
 
-        static bool Overlap(Collider a, Collider b) =>
-            a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z;
-
         /// <summary>The nearest collider that the ray enters within maxDistance; one holding the origin is passed over.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
@@ -79,15 +85,16 @@ namespace UnityEngine
             foreach (var c in Colliders())
             {
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
-                Vector3 o = ray.origin, d = ray.direction, lo = c.min, hi = c.max;
-                foreach (var (oa, da, la, ha) in new[] { (o.x, d.x, lo.x, hi.x), (o.y, d.y, lo.y, hi.y), (o.z, d.z, lo.z, hi.z) })
+                Vector3 lo = c.min, hi = c.max;
+                for (int i = 0; i < 3; i++)
                 {
-                    if (MathF.Abs(da) < 1e-7f)
+                    float o = Axis(ray.origin, i), d = Axis(ray.direction, i);
+                    if (MathF.Abs(d) < 1e-7f)
                     {
-                        if (oa <= la || oa >= ha) far = float.NegativeInfinity;
+                        if (o <= Axis(lo, i) || o >= Axis(hi, i)) far = float.NegativeInfinity;
                         continue;
                     }
-                    float t1 = (la - oa) / da, t2 = (ha - oa) / da;
+                    float t1 = (Axis(lo, i) - o) / d, t2 = (Axis(hi, i) - o) / d;
                     near = MathF.Max(near, MathF.Min(t1, t2));
                     far = MathF.Min(far, MathF.Max(t1, t2));
                 }
@@ -96,6 +103,8 @@ namespace UnityEngine
             }
             return hitInfo.collider is not null;
         }
+
+        static float Axis(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
     }
 
     public class CharacterController : Component

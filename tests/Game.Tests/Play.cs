@@ -18,6 +18,7 @@ static class Play
     public static void Boot()
     {
         Engine.Reset();
+        Random.InitState(7);
         Log = new List<string>();
         Loaded = new List<int>();
         Debug.output = line =>
