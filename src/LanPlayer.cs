@@ -572,7 +572,7 @@ public class LanPlayer : MonoBehaviour
         exp -= 20;
         if (exp <= 0)
         {
-            clearingImage.gameObject.SetActive(true);
+            SetGameOver();
         }
         expSlider.value = exp;
     }

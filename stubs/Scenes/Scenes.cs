@@ -161,7 +161,8 @@ public static class Scenes
         Obj("RotateJoystick", canvas).AddComponent<ETCJoystick>();
         Label("LeveLText", canvas);
         var expSlider = Obj("ExpSlider", canvas).AddComponent<Slider>();
-        expSlider.maxValue = expSlider.value = 100;
+        expSlider.maxValue = 100;
+        expSlider.value = 100;
         var skills = Panel("SkillImagePanel", canvas);
         for (int reel = 1; reel <= 3; reel++)
         {

@@ -38,6 +38,13 @@ static class Play
         for (int i = 0; i < frames; i++) Engine.Step();
     }
 
+    /// <summary>Runs frames until the condition holds, failing after three thousand.</summary>
+    public static void Until(System.Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++) Engine.Step();
+        Assert.True(done());
+    }
+
     public static GameObject Find(string name) => GameObject.Find(name);
     public static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
     public static List<GameObject> All(string name) => Engine.objects.Where(g => g.name == name && g.activeInHierarchy).ToList();
