@@ -120,7 +120,7 @@ namespace UnityEngine
 
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f;
+        float speed = 3.5f;
         Vector3 destination;
         bool hasPath, stopped;
 
