@@ -17,14 +17,14 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
+        internal Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
     }
 
     public struct RaycastHit
     {
-        public Collider collider;
-        public float distance;
+        internal Collider collider;
+        internal float distance;
         public Transform transform => collider.transform;
     }
 

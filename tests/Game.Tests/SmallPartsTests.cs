@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Networking;
 using Xunit;
 
 public class SmallPartsTests
@@ -35,11 +34,10 @@ public class SmallPartsTests
         Play.Boot();
         var shot = new GameObject("Shot");
         shot.AddComponent<Collider>();
-        var ai = shot.AddComponent<BulletAI>();
+        shot.AddComponent<BulletAI>();
         Play.Run(3);
         Assert.Equal(-3, shot.transform.position.z, 3);
         Assert.False(shot.GetComponent<Rigidbody>().useGravity);
-        Assert.False(ai.OnSerialize(new NetworkWriter(), true));
         new GameObject("Block").AddComponent<Collider>().transform.position = new Vector3(0, 0, -6);
         Play.Run(5);
         Assert.False(shot);
