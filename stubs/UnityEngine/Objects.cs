@@ -22,13 +22,14 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            Engine.building++;
-            var clone = Engine.Copy((GameObject)original, null);
-            clone.name += "(Clone)";
-            clone.transform.position = position;
-            clone.transform.rotation = rotation;
-            Engine.building--;
-            if (Engine.building == 0) Engine.Enable(Engine.Tree(clone));
+            GameObject clone = null;
+            Engine.Build(() =>
+            {
+                clone = Engine.Copy((GameObject)original, null);
+                clone.name += "(Clone)";
+                clone.transform.position = position;
+                clone.transform.rotation = rotation;
+            });
             return clone;
         }
 
