@@ -93,15 +93,16 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A player or an enemy: "Gun" first, whose muzzles turn bullets to fly along the body's
-    /// forward; "HPCanvas" with its slider first; "Shooter1" and "Shooter2" aimed 30 degrees aside
-    /// and "Shooter3" backwards.
+    /// A player or an enemy, whose box stands on the ground from its feet: "Gun" first, whose
+    /// muzzles turn bullets to fly along the body's forward; "HPCanvas" with its slider first;
+    /// "Shooter1" and "Shooter2" aimed 30 degrees aside and "Shooter3" backwards.
     /// </summary>
     static GameObject Body(string name, string tag, float x, float z, bool player)
     {
         var g = Obj(name, null, x, 0, z, tag);
         g.AddComponent<Animator>();
         Box(g, 1, 2, 1);
+        g.GetComponent<Collider>().center = Vector3.up;
         var gun = Obj("Gun", g.transform, 0, 0.5f, 0.6f);
         int muzzles = player ? 5 : 4;
         for (int i = 0; i < muzzles; i++) Obj("Muzzle" + i, gun.transform, (i - (muzzles - 1) / 2f) * 0.2f, pitch: 90);

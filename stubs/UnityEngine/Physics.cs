@@ -1,6 +1,6 @@
 // Stand-in for Unity's physics and navigation (no Unity here): every collider is a trigger box
 // around its object, rays meet the nearest box they enter, a character controller stays on the
-// ground and a navigation agent walks straight to its destination.
+// ground and a navigation agent walks straight to its destination, keeping its height.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,10 +9,10 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        /// <summary>Host-side: the box's size, centred on the object.</summary>
-        public Vector3 size = Vector3.one;
-        internal Vector3 min => transform.position - size / 2;
-        internal Vector3 max => transform.position + size / 2;
+        /// <summary>Host-side: the box's size and its centre, relative to the object.</summary>
+        public Vector3 size = Vector3.one, center;
+        internal Vector3 min => transform.position + center - size / 2;
+        internal Vector3 max => transform.position + center + size / 2;
     }
 
     public struct Ray
@@ -133,15 +133,16 @@ namespace UnityEngine
         public void Stop() => stopped = true;
         public void Resume() => stopped = false;
 
-        /// <summary>Walks straight at the destination, facing the way it walks.</summary>
+        /// <summary>Walks straight at the destination on the ground, at its own height, facing the way it walks.</summary>
         void Update()
         {
             if (!hasPath || stopped) return;
             var way = destination - transform.position;
+            way.y = 0;
             float step = speed * Time.deltaTime;
             if (way.magnitude <= step)
             {
-                transform.position = destination;
+                transform.position += way;
                 hasPath = false;
                 return;
             }

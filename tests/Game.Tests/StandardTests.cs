@@ -127,14 +127,20 @@ public class StandardTests
     [Fact]
     public void DyingEnemyDropsFiveExpBallsOnceAndBloodHealsAWoundedOne()
     {
-        Play.Offline("StandaloneButton");
+        var p = Play.Offline("StandaloneButton");
         var enemies = Play.All("Enemy(Clone)").Select(g => g.GetComponent<EnemyAI>()).ToList();
-        int balls = Play.All("ExpBall(Clone)").Count;
+        var balls = Play.All("ExpBall(Clone)");
         enemies[0].OnDamge(1000);
         enemies[0].OnDamge(1000);
-        Assert.Equal(balls + 5, Play.All("ExpBall(Clone)").Count);
+        var dropped = Play.All("ExpBall(Clone)").Except(balls).ToList();
+        Assert.Equal(5, dropped.Count);
         Play.Run(1);
         Assert.False(enemies[0]);
+        float exp = Play.Value("ExpSlider");
+        p.transform.position = new Vector3(dropped[0].transform.position.x, 0, dropped[0].transform.position.z);
+        Play.Run(1);
+        Assert.False(dropped[0]);
+        Assert.Equal(exp + 15, Play.Value("ExpSlider"));
 
         var wounded = enemies[2];
         wounded.hp = 50;
@@ -254,6 +260,7 @@ public class StandardTests
         Assert.False(Play.Shown("Canvas/GameOverPanel"));
         Play.Run(210);
         Assert.False(Play.Shown("ResurrectionText"));
+        Assert.All(Play.All("Enemy(Clone)"), e => Assert.Equal(0, e.transform.position.y));
     }
 
     [Fact]
