@@ -151,7 +151,7 @@ public class Bullet : NetworkBehaviour
         if (bulletType == BulletType.Rebound && other.tag == "Wall")
         {
             transform.Rotate(180, 0, 0);
-            transform.Rotate(0, 180, 0);
+            transform.Rotate(0, 0, 180);
         }
         if (other.gameObject.tag == "Player")
         {

@@ -332,6 +332,7 @@ public class EnemyAI : MonoBehaviour
             }
             else
             {
+                navMeshAgent.Resume();
                 if (Vector3.Distance(transform.position, navPoint[navIndex].position) < 5)
                 {
                     navIndex = UnityEngine.Random.Range(0, navCount);

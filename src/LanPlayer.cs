@@ -384,6 +384,10 @@ public class LanPlayer : MonoBehaviour
 
     public void OnDamage(float _damage)
     {
+        if (isDead)
+        {
+            return;
+        }
         // Over-full health is clamped before damage is taken. Example: hp 120, maxHP 100, damage
         // 30 gives 70.
         if (hp > maxHP)
@@ -485,7 +489,8 @@ public class LanPlayer : MonoBehaviour
     public void SetMaxHp(float _hp)
     {
         maxHP += _hp;
-        hp += hp;
+        hp += _hp;
+        hpSlider.maxValue = maxHP;
         hpSlider.value = hp;
     }
 
@@ -624,6 +629,7 @@ public class LanPlayer : MonoBehaviour
         else if (skillShow)
         {
             skillImagePanel.gameObject.SetActive(true);
+            skillImagePanel.enabled = true;
         }
     }
 
@@ -635,9 +641,8 @@ public class LanPlayer : MonoBehaviour
         //如果射击间隔小于射击时间
         if (SHOOT_TIME < shootTimer)
         {
-            // IDs below 9 select the bullet kind. IDs 9 to 18 apply an upgrade, and because
-            // bulletID is not changed, the same upgrade is applied again on every shot. For
-            // example, ID 13 adds 1 damage per shot.
+            // IDs below 9 select the bullet kind. IDs 9 to 18 apply an upgrade once, then bulletID
+            // goes back to the current bullet kind. For example, ID 13 adds 1 damage per pick.
             if (bulletID < 9)
             {
                 reallyBulletID = bulletID;
@@ -682,6 +687,7 @@ public class LanPlayer : MonoBehaviour
                     default:
                         break;
                 }
+                bulletID = reallyBulletID;
             }
             // Uses shooters[0..shootCount-1], so shootCount must not exceed the number of Gun
             // children.

@@ -20,6 +20,7 @@ public class NewCubeSpwan : MonoBehaviour
     /// </summary>
     public GameObject[] cube;
     float timer;//时间戳
+    float bloodTimer;
     public bool isFisrt = true;//只生成一次判断
 
     void Start()
@@ -100,7 +101,7 @@ public class NewCubeSpwan : MonoBehaviour
                 }
             }
 
-            // The shared timer gains one deltaTime per missing ball each frame, so more missing
+            // The exp timer gains one deltaTime per missing ball each frame, so more missing
             // balls reach 55 sooner. It resets after each spawn.
             for (int i = 0; i < 10 - expCount; i++)
             {
@@ -118,16 +119,16 @@ public class NewCubeSpwan : MonoBehaviour
                     }
                 }
             }
-            // Blood refill uses the same timer as exp, with a higher threshold of 65.
+            // Blood refill has its own timer, with a threshold of 65.
             if (bloodCount != 1)
             {
-                timer += Time.deltaTime;
-                if (timer > 65)
+                bloodTimer += Time.deltaTime;
+                if (bloodTimer > 65)
                 {
                     try
                     {
                         CmdCreatCube(blood);
-                        timer = 0;
+                        bloodTimer = 0;
                     }
                     catch (System.Exception)
                     {

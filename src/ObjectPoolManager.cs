@@ -75,11 +75,11 @@ public class ObjectPoolManager : NetworkBehaviour {
 
 		if (bulletType == BulletType.Rebound) {
 			
-			Destroy (useObject, config.flyDistance - 0.6f);
+			Destroy (useObject, bullet.flyTime - 0.6f);
 		
 		} else {
 			
-			Destroy (useObject, config.flyDistance);
+			Destroy (useObject, bullet.flyTime);
 		
 		}
 

@@ -114,7 +114,7 @@ public class Player : NetworkBehaviour
 
 			GameObject.Find ("Camera").GetComponent<CameraFollow> ().Player = gameObject;
 
-			SetName (Quit._instance.PlayerName);
+			CmdSetName (Quit._instance.PlayerName);
 
 			playerNameText.text = playerName;
 		} else {
@@ -153,6 +153,11 @@ public class Player : NetworkBehaviour
 		UIContoller ();
 	}
 	public void SetName(string name){
+		playerName = name;
+		playerNameText.text = name;
+	}
+	[Command]
+	public void CmdSetName(string name){
 		playerName = name;
 	}
 	public void UIContoller(){
@@ -193,6 +198,7 @@ public class Player : NetworkBehaviour
 			skillImagePanel.enabled = false;
 		} else if (skillShow == true) {	
 			skillImagePanel.gameObject.SetActive (true);
+			skillImagePanel.enabled = true;
 		}	
 
 	}
@@ -275,6 +281,7 @@ public class Player : NetworkBehaviour
 				default:
 					break;
 				}
+				bulletID = reallyBulletID;
 			}
 
 			for (int i = 0; i < shootCount; ++i) {
@@ -336,6 +343,8 @@ public class Player : NetworkBehaviour
 	public void OnTriggerEnter(Collider other){
 		if (other.gameObject.tag == "Blood") {
 			
+			playerHealth = this.gameObject.GetComponent<PlayerHealth> ();
+
 			playerHealth.CmdTheBlood ();
 			Destroy (other.gameObject);
 

@@ -48,7 +48,7 @@ public class PlayerHealth : NetworkBehaviour
 
 			}
 
-			gameOverPanel = GameObject.Find("Canvas/GameOverPanel").GetComponent<Image>();
+			gameOverPanel = GameObject.Find("Canvas").transform.FindChild("GameOverPanel").GetComponent<Image>();
 
 			quitButton = gameOverPanel.transform.FindChild ("QuitButton").GetComponent<Button> ();
 
@@ -97,6 +97,8 @@ public class PlayerHealth : NetworkBehaviour
 	}
 	private void OnChangeHealth(float health)
 	{
+		hp = health;
+
 		hpSlider.value = health;
 
 		if (health < 1f) {
@@ -154,7 +156,9 @@ public class PlayerHealth : NetworkBehaviour
 	public void SetMaxHp(float _hp){
 		maxHP = maxHP + _hp;
 
-		hp = hp + hp;
+		hp = hp + _hp;
+
+		hpSlider.maxValue = maxHP;
 
 	}
 

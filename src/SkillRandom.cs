@@ -132,7 +132,9 @@ public class SkillRandom : MonoBehaviour
         }
 
 
-        // The listener reads the id field at click time, so it uses the latest spin result.
+        // The listener reads the id field at click time, so it uses the latest spin result. The
+        // listener of an earlier showing is dropped first.
+        skillButton.onClick.RemoveAllListeners();
         skillButton.onClick.AddListener(delegate() {
 
             if (Quit._instance.isRJ)

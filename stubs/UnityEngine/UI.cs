@@ -12,6 +12,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
+        public void RemoveAllListeners() => calls.Clear();
         public void Invoke() => Array.ForEach(calls.ToArray(), c => c());
     }
 

@@ -67,6 +67,8 @@ public class NetworkTests
         Play.Key(KeyCode.X);
         Assert.False(manager.IsClientConnected() || NetworkServer.active);
         Assert.False(Player._instance);
+        Play.Key(KeyCode.H);
+        Assert.True(Player._instance.isLocalPlayer);
     }
 
     [Fact]
@@ -114,6 +116,23 @@ public class NetworkTests
         Object.Instantiate(Resources.Load("OtherPrefabs/Blood"), health.transform.position, Quaternion.identity);
         Play.Run(1);
         Assert.Equal(80, health.hp);
+        Object.Instantiate(Resources.Load("NetworkPlayer"), new Vector3(9, 0, 9), Quaternion.identity);
+        var blood = Object.Instantiate(Resources.Load("OtherPrefabs/Blood"), new Vector3(9, 0, 9), Quaternion.identity);
+        Play.Run(1);
+        Assert.False(blood);
+    }
+
+    [Fact]
+    public void AMaxHealthUpgradeAppliesOncePerPick()
+    {
+        var player = Lan("CreatButton");
+        var health = player.GetComponent<PlayerHealth>();
+        health.hp = 80;
+        player.bulletID = 14;
+        Play.Fire();
+        Play.Run(20);
+        Play.Fire();
+        Assert.Equal((110f, 90f, 110f), (health.maxHP, health.hp, health.hpSlider.maxValue));
     }
 
     [Fact]

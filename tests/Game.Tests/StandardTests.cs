@@ -56,8 +56,8 @@ public class StandardTests
         Assert.InRange(arrow.position.z, 9, 10.5f);
         Assert.Equal(0, arrow.GetComponent<Bullet>().damage);
         Assert.True(axe.position.z > 13);
-        Assert.True(dumbbell.position.z > 13);
-        Assert.Equal((-1, 1), (System.MathF.Round(axe.up.y), System.MathF.Round(dumbbell.up.y)));
+        Assert.InRange(dumbbell.position.z, 5, 8);
+        Assert.Equal((-1, -1), (System.MathF.Round(axe.up.y), System.MathF.Round(dumbbell.up.y)));
 
         Shoot(4, p.transform.position, p.gameObject, p.id, BulletType.Rotate);
         Play.Run(2);
@@ -103,6 +103,12 @@ public class StandardTests
         Play.Run(30);
         Assert.Equal(gap, Vector3.Distance(enemy.transform.position, p.transform.position), 3);
         Assert.Contains(Engine.objects, g => g.GetComponent<Bullet>() && g.GetComponent<Bullet>().playerID == enemy.id);
+        var crate = new GameObject("Crate");
+        crate.AddComponent<Collider>().size = new Vector3(10, 4, 1);
+        crate.transform.position = (enemy.transform.position + p.transform.position) / 2;
+        var stopped = enemy.transform.position;
+        Play.Run(30);
+        Assert.True(Vector3.Distance(stopped, enemy.transform.position) > 1);
 
         Object.Destroy(enemy.gameObject);
         Play.Run(590);
@@ -179,23 +185,29 @@ public class StandardTests
         reel.id = 16;
         int muzzles = p.shootCount;
         Play.Click("SkillButton3");
-        Assert.True(p.shootCount > muzzles);
+        Assert.Equal(muzzles + 1, p.shootCount);
     }
 
     [Fact]
-    public void UpgradesNineToEighteenApplyOnEveryShot()
+    public void UpgradesNineToEighteenApplyOncePerPick()
     {
         var p = Play.Offline("StandaloneButton");
-        List<Bullet> Shot(int id)
+        List<Bullet> Again()
         {
-            p.bulletID = id;
             Play.Run(50);
             Play.Fire();
             return Flying(p.id);
         }
+        List<Bullet> Shot(int id)
+        {
+            p.bulletID = id;
+            return Again();
+        }
         Assert.Equal(15, Shot(13).Single().damage);
+        Assert.Equal(15, Again().Single().damage);
         Assert.Equal(16, Shot(13).Single().damage);
         Assert.Equal(1.6f, Shot(12).Single().flyTime, 3);
+        Assert.Equal(1.6f, Again().Single().flyTime, 3);
         Assert.True(Shot(11).Single().isPierceThrough);
         Assert.Equal(BulletType.Rebound, Shot(9).Single().bulletType);
         Assert.Equal(BulletType.Rotate, Shot(10).Single().bulletType);
@@ -205,8 +217,10 @@ public class StandardTests
         Assert.Equal(4, Shot(17).Count);
         p.shootCount = 9;
         Assert.Equal(8, Shot(16).Count);
+        p.hp = 80;
         Shot(14);
-        Assert.Equal(110, p.maxHP);
+        Again();
+        Assert.Equal((110f, 90f, 110f, 90f), (p.maxHP, p.hp, p.hpSlider.maxValue, p.hpSlider.value));
         Shot(14);
         Assert.Equal(120, p.maxHP);
     }
@@ -245,6 +259,7 @@ public class StandardTests
         p.OnDamage(30);
         Assert.Equal(70, p.hp);
         p.OnDamage(70);
+        p.OnDamage(10);
         Assert.True(p.isDead);
         Assert.True(Play.Shown("Canvas/GameOverPanel"));
         Play.Run(35);
